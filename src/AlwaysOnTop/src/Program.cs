@@ -1,4 +1,5 @@
 #nullable enable
+using System;
 using System.Windows.Forms;
 
 namespace BringItBackSuite
@@ -9,7 +10,19 @@ namespace BringItBackSuite
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+#if NET5_0_OR_GREATER
             Application.SetHighDpiMode(HighDpiMode.SystemAware);
+#endif
+        }
+    }
+
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            ApplicationConfiguration.Initialize();
+            Application.Run(new TrayAppContext());
         }
     }
 

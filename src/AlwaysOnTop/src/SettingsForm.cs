@@ -89,7 +89,7 @@ namespace BringItBackSuite
 
         private void LoadFormIcon()
         {
-            string iconPath = Path.Combine(Application.StartupPath, "echo_e.ico");
+            string iconPath = Path.Combine(Application.StartupPath, "assets", "echo_e.ico");
 
             try
             {

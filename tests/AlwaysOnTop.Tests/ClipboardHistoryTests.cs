@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using BringItBackSuite;
+using Xunit;
+
+namespace AlwaysOnTop.Tests
+{
+    public class ClipboardHistoryTests
+    {
+        private static IEnumerable<string> Texts(ClipboardHistoryManager history) => history.GetItems().Select(i => i.Text);
+
+        [Fact]
+        public void KeepsMaxItemsNewestFirstAndDuplicatesOnlyWhenAllowed()
+        {
+            var history = new ClipboardHistoryManager { MaxItems = 3 };
+            foreach (string text in new[] { "a", "b", "a", "c", "d" })
+            {
+                history.AddText(text);
+            }
+            Assert.Equal(new[] { "d", "c", "a" }, Texts(history));
+
+            history.DeduplicateText = false;
+            history.AddText("c");
+            Assert.Equal(new[] { "c", "d", "c" }, Texts(history));
+        }
+
+        [Fact]
+        public void ClearLastSecondsKeepsOlderItems()
+        {
+            var history = new ClipboardHistoryManager();
+            history.AddText("old");
+            Thread.Sleep(1100);
+            history.AddText("new");
+            history.ClearLastSeconds(1);
+            Assert.Equal(new[] { "old" }, Texts(history));
+            Assert.Equal("old", history.GetLatest()!.Text);
+        }
+
+        [Fact]
+        public void WatcherSkipsChangesMadeWhileSuspended()
+        {
+            using var watcher = new ClipboardWatcher();
+            var captured = new List<string>();
+            watcher.TextCaptured += (_, text) => captured.Add(text);
+            watcher.Start();
+            watcher.SuspendFor(1000);
+            Ui.Copy("during");
+            Ui.Pump(500);
+            Ui.Copy("after");
+            Assert.Equal(new[] { "after" }, captured);
+        }
+    }
+}
