@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BringItBackSuite;
+using Microsoft.Win32;
 using Xunit;
 
 namespace AlwaysOnTop.Tests
@@ -77,6 +78,40 @@ namespace AlwaysOnTop.Tests
             Assert.False(miniE.Visible || miniE.IsDisposed);
             Ui.Click(_tray.ContextMenuStrip, "Open Mini-E");
             Assert.True(miniE.Visible);
+            Ui.Exit(_app);
+        }
+
+        [Fact]
+        public void SettingsAreShownSavedAndTakeEffect()
+        {
+            var settings = Ui.Field<SettingsForm>(_app, "_settingsForm");
+            var startWithWindows = settings.Controls.OfType<CheckBox>().First();
+            var deduplicate = settings.Controls.OfType<CheckBox>().Last();
+            var maxItems = settings.Controls.OfType<NumericUpDown>().Single();
+            Assert.Equal((20m, true, false), (maxItems.Value, deduplicate.Checked, startWithWindows.Checked));
+
+            maxItems.Value = 5;
+            deduplicate.Checked = false;
+            foreach (string text in new[] { "a", "b", "a" })
+            {
+                Ui.Copy(text);
+            }
+            Assert.Equal("BringItBack Suite - 3 items saved", _tray.Text);
+            foreach (string text in new[] { "c", "d", "e", "f" })
+            {
+                Ui.Copy(text);
+            }
+            Assert.Equal("BringItBack Suite - 5 items saved", _tray.Text);
+            Ui.Restart();
+            Assert.Equal((5, false), (AppSettings.MaxItems, AppSettings.DeduplicateText));
+
+            startWithWindows.Checked = true;
+            using (var run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
+            {
+                Assert.Equal("\"" + Application.ExecutablePath + "\"", run!.GetValue("BringItBack Suite"));
+            }
+            startWithWindows.Checked = false;
+            Assert.False(AppSettings.StartWithWindows);
             Ui.Exit(_app);
         }
     }

@@ -39,7 +39,8 @@ namespace BringItBackSuite
                 Left = 20,
                 Top = 60,
                 Width = 260,
-                Text = "Start with Windows"
+                Text = "Start with Windows",
+                Checked = AppSettings.StartWithWindows
             };
 
             CheckBox chkDeduplicate = new CheckBox
@@ -48,7 +49,7 @@ namespace BringItBackSuite
                 Top = 90,
                 Width = 260,
                 Text = "Deduplicate identical text",
-                Checked = true
+                Checked = AppSettings.DeduplicateText
             };
 
             Label lblMaxItems = new Label
@@ -66,7 +67,20 @@ namespace BringItBackSuite
                 Width = 90,
                 Minimum = 5,
                 Maximum = 200,
-                Value = 10
+                Value = AppSettings.MaxItems
+            };
+
+            // The window has only Close: each change is saved at once
+            chkStartWithWindows.CheckedChanged += (_, _) => AppSettings.StartWithWindows = chkStartWithWindows.Checked;
+            chkDeduplicate.CheckedChanged += (_, _) =>
+            {
+                AppSettings.DeduplicateText = chkDeduplicate.Checked;
+                AppSettings.Save();
+            };
+            numMaxItems.ValueChanged += (_, _) =>
+            {
+                AppSettings.MaxItems = (int)numMaxItems.Value;
+                AppSettings.Save();
             };
 
             Button btnClose = new Button

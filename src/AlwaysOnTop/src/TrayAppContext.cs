@@ -16,8 +16,8 @@ namespace BringItBackSuite
         {
             _history = new ClipboardHistoryManager
             {
-                MaxItems = 20,
-                DeduplicateText = true
+                MaxItems = AppSettings.MaxItems,
+                DeduplicateText = AppSettings.DeduplicateText
             };
 
             _watcher = new ClipboardWatcher();
@@ -67,6 +67,9 @@ namespace BringItBackSuite
 
         private void Watcher_TextCaptured(object? sender, string text)
         {
+            // Picks up what Settings changed since
+            _history.MaxItems = AppSettings.MaxItems;
+            _history.DeduplicateText = AppSettings.DeduplicateText;
             _history.AddText(text);
         }
 
