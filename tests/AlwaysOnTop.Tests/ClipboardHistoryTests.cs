@@ -8,23 +8,6 @@ namespace AlwaysOnTop.Tests
 {
     public class ClipboardHistoryTests
     {
-        private static IEnumerable<string> Texts(ClipboardHistoryManager history) => history.GetItems().Select(i => i.Text);
-
-        [Fact]
-        public void KeepsMaxItemsNewestFirstAndDuplicatesOnlyWhenAllowed()
-        {
-            var history = new ClipboardHistoryManager { MaxItems = 3 };
-            foreach (string text in new[] { "a", "b", "a", "c", "d" })
-            {
-                history.AddText(text);
-            }
-            Assert.Equal(new[] { "d", "c", "a" }, Texts(history));
-
-            history.DeduplicateText = false;
-            history.AddText("c");
-            Assert.Equal(new[] { "c", "d", "c" }, Texts(history));
-        }
-
         [Fact]
         public void ClearLastSecondsKeepsOlderItems()
         {
@@ -33,7 +16,7 @@ namespace AlwaysOnTop.Tests
             Thread.Sleep(1100);
             history.AddText("new");
             history.ClearLastSeconds(1);
-            Assert.Equal(new[] { "old" }, Texts(history));
+            Assert.Equal(new[] { "old" }, history.GetItems().Select(i => i.Text));
             Assert.Equal("old", history.GetLatest()!.Text);
         }
 

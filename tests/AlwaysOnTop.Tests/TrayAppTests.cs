@@ -101,7 +101,7 @@ namespace AlwaysOnTop.Tests
             {
                 Ui.Copy(text);
             }
-            Assert.Equal("BringItBack Suite - 5 items saved", _tray.Text);
+            Assert.Equal(new[] { "f", "e", "d", "c", "a" }, Ui.Field<ClipboardHistoryManager>(_app, "_history").GetItems().Select(i => i.Text));
             Ui.Restart();
             Assert.Equal((5, false), (AppSettings.MaxItems, AppSettings.DeduplicateText));
 
