@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace BringItBackSuite
@@ -43,7 +44,18 @@ namespace BringItBackSuite
             }
         }
 
-        private static string? ReadText() => Clipboard.ContainsText() ? Clipboard.GetText() : null;
+        private static string? ReadText()
+        {
+            try
+            {
+                return Clipboard.ContainsText() ? Clipboard.GetText() : null;
+            }
+            catch (ExternalException)
+            {
+                // Another program holds the clipboard open: try again on the next poll
+                return null;
+            }
+        }
 
         public void Dispose()
         {
